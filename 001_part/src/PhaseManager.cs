@@ -168,9 +168,8 @@ public class phaseManager : MonoBehaviour {
 			}
 		}
 
-		// Above the top threshold the result is Length + 1, i.e. 11, skipping 10; a level exactly
-		// equal to 70 keeps the default 0.
-		if (SaveDataManager.GetPlayLevel () > stage_text_difficulty[stage_text_difficulty.Length - 1]) {
+		// From the top threshold up the result is Length + 1, i.e. 11, skipping 10.
+		if (SaveDataManager.GetPlayLevel () >= stage_text_difficulty[stage_text_difficulty.Length - 1]) {
 			stage_num = stage_text_difficulty.Length + 1;
 		}
 

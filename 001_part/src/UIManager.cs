@@ -153,13 +153,12 @@ public class UIManager : MonoBehaviour
 	}
 
 	public static bool GetTypeAllCleared(int number){
-		// Passes the English type, but GetTypeClear matches Type_jp, so mixed sheets rarely match.
-		return GetTypeClear (GetTypeText (number));
+		return GetTypeClear (GetTypeText_jp (number));
 	}
 
 	/// <summary>
-	/// Compares against Type_jp, so pass a Japanese genre caption. The total counts every row of
-	/// the sheet, not only this genre's rows, so true needs every stage in the whole sheet cleared.
+	/// Compares against Type_jp, so pass a Japanese genre caption; true when every stage of that
+	/// genre is cleared.
 	/// </summary>
 	public static bool GetTypeClear(string type){
 
@@ -172,8 +171,8 @@ public class UIManager : MonoBehaviour
 				if (SaveDataManager.GetBoolClearStage (p.stage_name)) {
 					clear_count++;
 				}
+				number++;
 			}
-			number++;
 		}
 
 		if (clear_count == number) {

@@ -51,7 +51,7 @@ public class UI_Menu_SceneChange : MonoBehaviour
             if (time > timeLimit)
             {
                 SetImage();
-                SetSceneName("title");
+                SetSceneName("Title");
             }
             else
             {
@@ -142,8 +142,8 @@ public class UI_Menu_SceneChange : MonoBehaviour
     public void SetSceneName(string Scene_name)
     {
         scene_name = Scene_name;
-        // The match is case sensitive: "Menu" and "Title" get the menu music, while the logo's
-        // "title" gets the stage-difficulty music.
+        // The match is case sensitive: "Menu" and "Title" get the menu music, any other scene the
+        // stage-difficulty music.
         if (scene_name == "Menu" || scene_name == "Title")
         {
             AudioManager.SetChangeBGM("Menu");

@@ -24,11 +24,10 @@ public class UI_Menu_screenshot : MonoBehaviour
         audiosource.PlayOneShot(audio_screenshot);
         if (!(Directory.Exists("Ixbero_screenshot")))
         {
-            // The folder is created relative to the working directory, but the capture path starts
-            // with "../". The file name has minute resolution and unpadded fields, so two shots in
-            // the same minute give the same name.
+            // The file name has minute resolution and unpadded fields, so two shots in the same
+            // minute give the same name.
             Directory.CreateDirectory("Ixbero_screenshot");
         }
-        ScreenCapture.CaptureScreenshot("../Ixbero_screenshot/Ixbero_" + System.DateTime.Now.Year.ToString() + "_" + System.DateTime.Now.Month.ToString() + System.DateTime.Now.Day.ToString() + "_" + System.DateTime.Now.Hour.ToString() + System.DateTime.Now.Minute.ToString() + ".png");
+        ScreenCapture.CaptureScreenshot("Ixbero_screenshot/Ixbero_" + System.DateTime.Now.Year.ToString() + "_" + System.DateTime.Now.Month.ToString() + System.DateTime.Now.Day.ToString() + "_" + System.DateTime.Now.Hour.ToString() + System.DateTime.Now.Minute.ToString() + ".png");
     }
 }

@@ -71,8 +71,7 @@ public class UI_select_standard_select_main : MonoBehaviour
             case "practice":
                 UIManager.SetUIStage("Tutorial");
                 break;
-            // This case key has an underscore; GetBoolSpecialExtra checks "specialextra_Boss".
-            case "special_extra_Boss":
+            case "specialextra_Boss":
                 UIManager.SetUIStage("master_word");
                 break;
             default:

@@ -59,9 +59,8 @@ public class kami_neko : MonoBehaviour
 
     public void CloseSE()
     {
-        // The close path also plays openSE.
         StageManager.SetKamiMistakePoint();
-        audioSource.PlayOneShot(openSE);
+        audioSource.PlayOneShot(closeSE);
     }
 
 

@@ -46,11 +46,14 @@ namespace UnityEngine
         public static void Register(string path, Object asset)
         {
             assets[path] = asset;
-            if (asset is GameObject go)
-            {
-                LeaveScene(go);
-                go.active = true;
-            }
+            if (asset is GameObject go) MakeAsset(go);
+        }
+
+        /// <summary>Takes a GameObject out of the scene and activates it, as a prefab a scene field points at.</summary>
+        public static void MakeAsset(GameObject go)
+        {
+            LeaveScene(go);
+            go.active = true;
         }
 
         static void LeaveScene(GameObject go)

@@ -91,6 +91,36 @@ public abstract class GameTest : IDisposable
         return (T)type.GetField(name, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(null);
     }
 
+    /// <summary>A prefab: out of the scene, its scripts not woken until it is instantiated.</summary>
+    protected static GameObject Prefab(string name, params Type[] components)
+    {
+        var go = new GameObject(name);
+        go.SetActive(false);
+        foreach (Type t in components) go.AddComponent(t);
+        Host.MakeAsset(go);
+        return go;
+    }
+
+    /// <summary>The stage sheet asset, as the scene hands it to UIManager.</summary>
+    protected static Entity_ixbero_word LoadSheets()
+    {
+        var sheets = ScriptableObject.CreateInstance<Entity_ixbero_word>();
+        JsonUtility.FromJsonOverwrite(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Entity_ixbero_word.json")), sheets);
+        return sheets;
+    }
+
+    /// <summary>The persistent managers the first scene holds.</summary>
+    protected static void MakeManagers()
+    {
+        Make("SaveDataManager", typeof(SaveDataManager));
+        Make("StageManager", typeof(StageManager));
+        Make("PlayManager", typeof(PlayManager));
+        Make("phaseManager", typeof(phaseManager));
+        Make("UIManager", typeof(UIManager)).GetComponent<UIManager>().entity_Ixbero_Word = LoadSheets();
+    }
+
+    protected static string Text(string path) { return PlayManager.GetTextResources("Text/" + path); }
+
     /// <summary>A plain part prefab for each katakana of the word, as the scene's assets would hold.</summary>
     protected static void RegisterParts(string word)
     {
@@ -98,10 +128,7 @@ public abstract class GameTest : IDisposable
         {
             string path = "Prefabs/parts/" + c;
             if (Resources.Load(path) != null) continue;
-            var part = new GameObject(c.ToString());
-            part.SetActive(false);
-            part.AddComponent<Rigidbody2D>();
-            Host.Register(path, part);
+            Host.Register(path, Prefab(c.ToString(), typeof(Rigidbody2D)));
         }
     }
 }
