@@ -2,26 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>Job 25: bonuses, cages and ghosts, with their popups.</summary>
-public class BonusTests : GameTest
+public class BonusTests : PlayScene
 {
-    static readonly string[] popups = { "Log_image_neko_in", "Log_image_neko_out", "Log_image_kami_in", "Log_image_kami_out", "Log_image_parts_in", "Log_image_parts_out", "Log_image_fixed" };
-
-    /// <summary>The popup spawner of the play canvas, with its popup prefabs.</summary>
-    protected static UI_log_spawn LogSpawner()
-    {
-        GameObject spawner = Make("Log_spawner", typeof(UI_log_spawn));
-        var log = spawner.GetComponent<UI_log_spawn>();
-        log.Log_image = System.Array.ConvertAll(popups, name =>
-        {
-            GameObject popup = Prefab(name);
-            popup.transform.localPosition = new Vector3(0, -40, 0);
-            Child(popup, "Text", typeof(Text));
-            return popup;
-        });
-        SetField(log, "curve", new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1)));
-        return log;
-    }
-
     [Fact]
     public void A_ghost_adds_points_when_it_opens_and_takes_them_when_it_closes()
     {
