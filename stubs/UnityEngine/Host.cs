@@ -210,9 +210,8 @@ namespace UnityEngine
             map[source] = copy;
             foreach (Component c in source.components)
             {
-                Component cc = (Component)MemberwiseCloneOf(c);
+                Component cc = c.GetType().Assembly == typeof(Object).Assembly ? (Component)MemberwiseCloneOf(c) : CloneScript(c);
                 cc.OnCloned();
-                if (cc is MonoBehaviour b) { b.awoken = false; b.started = false; }
                 copy.Attach(cc);
                 if (cc is Transform t) copy.SetTransform(t);
                 map[c] = cc;
@@ -226,10 +225,31 @@ namespace UnityEngine
             return copy;
         }
 
+        // A script's clone is a new instance with its serialized fields copied (public or
+        // [SerializeField], lists and arrays as copies), as Unity does; other fields start anew.
+        static Component CloneScript(Component c)
+        {
+            var copy = (Behaviour)Activator.CreateInstance(c.GetType(), true);
+            copy.enabled = ((Behaviour)c).enabled;
+            for (Type t = c.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    object v = f.GetValue(c);
+                    if (v is Array a) v = a.Clone();
+                    else if (v is System.Collections.IList list && v.GetType().IsGenericType) v = Activator.CreateInstance(v.GetType(), list);
+                    f.SetValue(copy, v);
+                }
+            }
+            return copy;
+        }
+
         static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
         static object MemberwiseCloneOf(object o) { return memberwiseClone.Invoke(o, null); }
 
-        // Points the clone's references to objects of the copied hierarchy at their copies, as Unity does.
+        // Points the clone's references to objects of the copied hierarchy at their copies, as Unity
+        // does. The clone's arrays and lists are its own copies, so they are changed in place.
         static void Remap(Component c, Dictionary<Object, Object> map)
         {
             for (Type t = c.GetType(); t != typeof(Component) && t != null; t = t.BaseType)
@@ -239,14 +259,12 @@ namespace UnityEngine
                 {
                     object v = f.GetValue(c);
                     if (v is Object o && map.TryGetValue(o, out Object mapped)) f.SetValue(c, mapped);
-                    else if (v is Object[] arr && typeof(Object).IsAssignableFrom(f.FieldType.GetElementType()))
+                    else if (v is System.Collections.IList list && !(v is string))
                     {
-                        var copy = (Object[])arr.Clone();
-                        for (int i = 0; i < copy.Length; i++)
+                        for (int i = 0; i < list.Count; i++)
                         {
-                            if (copy[i] != null && map.TryGetValue(copy[i], out Object m)) copy[i] = m;
+                            if (list[i] is Object item && map.TryGetValue(item, out Object m)) list[i] = m;
                         }
-                        f.SetValue(c, copy);
                     }
                 }
             }
