@@ -126,4 +126,29 @@ public class BonusTests : PlayScene
         Assert.Equal(new[] { kami.openSE, kami.closeSE }, ghost.GetComponent<AudioSource>().plays);
         Assert.Equal(new[] { "Log_image_kami_in(Clone)", "Log_image_kami_out(Clone)" }, log.Log_array.ConvertAll(p => p.name));
     }
+
+    [Fact]
+    public void Bonuses_are_capped_at_200_penalties_stop_at_zero_and_part_points_show_their_amount()
+    {
+        log = LogSpawner();
+        Host.Step(frame);
+        StageManager.target_parts_bonus = 35;
+        StageManager.now_concrete = 190;
+        StageManager.SetKamiPoint();
+        Assert.Equal(200, StageManager.now_concrete);
+        StageManager.SetPartsPoint();
+        Assert.Equal(200, StageManager.now_concrete);
+        Assert.Equal("+35", log.transform.Find("Log_image_parts_in(Clone)/Text").GetComponent<Text>().text);
+
+        StageManager.now_concrete = 5;
+        StageManager.SetFixedPoint();
+        Assert.Equal(0, StageManager.now_concrete);
+        StageManager.SetPreMistakePoint();
+        Assert.Equal("-35", log.transform.Find("Log_image_parts_out(Clone)/Text").GetComponent<Text>().text);
+        Assert.Equal(0, StageManager.now_concrete);
+        Assert.Equal(4, log.Log_array.Count);
+        Assert.Equal(-160f, log.Log_array[3].transform.localPosition.y);
+        Host.Run(3.1f, frame);
+        Assert.Empty(log.Log_array);
+    }
 }

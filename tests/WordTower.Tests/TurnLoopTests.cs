@@ -68,4 +68,124 @@ public class TurnLoopTests : PlayScene
         Assert.True(fail.activeSelf);
         Assert.Equal("Fail", StageManager.UI_name);
     }
+
+    static BoxCollider2D Body(string name, RigidbodyConstraints2D constraints = RigidbodyConstraints2D.None)
+    {
+        GameObject part = Make(name, typeof(Rigidbody2D), typeof(BoxCollider2D));
+        part.tag = "Parts";
+        part.GetComponent<Rigidbody2D>().constraints = constraints;
+        return part.GetComponent<BoxCollider2D>();
+    }
+
+    [Fact]
+    public void The_kill_zone_marks_the_current_part_a_mistake_and_a_loose_earlier_part_a_pre_mistake()
+    {
+        GameObject zone = Make("kill_zone", typeof(kill_zone));
+        phaseManager.setPhaseWait();
+        PlayManager.parts_number = 0;
+        zone.SendMessage("OnTriggerEnter2D", Body("キ[0]"));
+        Assert.Null(PlayManager.mistake_name);
+
+        PlayManager.parts_number = 2;
+        zone.SendMessage("OnTriggerEnter2D", Body("ミ[1]", RigidbodyConstraints2D.FreezeAll));
+        Assert.Null(PlayManager.mistake_name);
+        zone.SendMessage("OnTriggerEnter2D", Body("ツ[2]"));
+        Assert.Equal("mistake", PlayManager.mistake_name);
+        zone.SendMessage("OnTriggerEnter2D", Body("ミ[1]"));
+        Assert.Equal("pre_mistake", PlayManager.mistake_name);
+        zone.SendMessage("OnTriggerEnter2D", Body("ツ[2]"));
+        Assert.Equal("pre_mistake", PlayManager.mistake_name);
+
+        phaseManager.setPhaseDraw();
+        GameObject stroke = Make("Concrete_parent[2]");
+        BoxCollider2D bead = Body("concrete[2]");
+        bead.tag = "Concrete";
+        bead.transform.SetParent(stroke.transform);
+        zone.SendMessage("OnTriggerEnter2D", bead);
+        Host.Step(frame);
+        Assert.True(bead == null);
+    }
+
+    [Fact]
+    public void The_height_probe_lifts_on_build_and_writes_the_height_where_it_meets_a_placed_part()
+    {
+        Play("ツミキ");
+        GameObject probe = Make("height_checker", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(height_checker));
+        probe.GetComponent<BoxCollider2D>().size = new Vector2(1, 2);
+        Host.Step(frame);
+        GameObject hanging = PlayManager.GetNowParts();
+        Drop();
+        Host.Step(frame);
+        Assert.Equal(crane.transform.position.y + 3, probe.transform.position.y, 3);
+        Assert.Equal(1f, probe.GetComponent<Rigidbody2D>().gravityScale);
+
+        float before = StageManager.now_height;
+        PlayManager.craned_parts = hanging;
+        probe.SendMessage("OnTriggerEnter2D", hanging.GetComponent<BoxCollider2D>());
+        Host.Step(frame);
+        Assert.Equal(before, StageManager.now_height);
+        PlayManager.craned_parts = null;
+        probe.transform.position = new Vector3(0, 12, 0);
+        probe.SendMessage("OnTriggerEnter2D", hanging.GetComponent<BoxCollider2D>());
+        Host.Step(frame);
+        Assert.Equal(16f, StageManager.now_height);
+        Assert.Equal(-1f, probe.GetComponent<Rigidbody2D>().gravityScale);
+    }
+
+    [Fact]
+    public void The_crane_sways_within_its_limit_and_snaps_back_for_the_drop()
+    {
+        Play("ツミキ");
+        float centre = crane.transform.position.x;
+        for (int i = 0; i < 200; i++)
+        {
+            Host.Step(frame);
+            Assert.InRange(crane.transform.position.x, centre - 0.52f, centre + 0.52f);
+        }
+        Assert.NotEqual(centre, crane.transform.position.x);
+        Drop();
+        Host.Step(frame);
+        Assert.Equal(centre, crane.transform.position.x);
+    }
+
+    [Fact]
+    public void A_pre_mistake_discards_the_hanging_part_and_hangs_the_earlier_one_again()
+    {
+        Play("ツミキ");
+        Host.Step(frame);
+        Drop();
+        Until("draw");
+        GameObject second = PlayManager.GetNowParts();
+        Drop();
+        Touch(second, PlayManager.GetPreParts());
+        Until("draw");
+        GameObject third = PlayManager.GetNowParts();
+        Assert.True(PlayManager.GetBoolLastOne());
+        Assert.False(PlayManager.GetBoolLastTwo());
+        int concrete = StageManager.now_concrete;
+
+        Drop();
+        PlayManager.mistake_name = "pre_mistake";
+        Until("wait", 4f);
+        Until("draw");
+        Host.Step(frame);
+        Assert.True(third == null);
+        Assert.Equal(1, PlayManager.parts_number);
+        Assert.Same(second, PlayManager.GetNowParts());
+        Assert.Same(second.GetComponent<Rigidbody2D>(), crane.GetComponent<DistanceJoint2D>().connectedBody);
+        Assert.Equal(RigidbodyConstraints2D.FreezeRotation, second.GetComponent<Rigidbody2D>().constraints);
+        Assert.Equal(concrete - 35, StageManager.now_concrete);
+        Assert.True(PlayManager.GetBoolLastTwo());
+    }
+
+    [Fact]
+    public void The_game_is_over_only_with_no_concrete_and_a_pending_mistake()
+    {
+        StageManager.now_concrete = 0;
+        Assert.False(PlayManager.GetBoolGameOver());
+        PlayManager.mistake_name = "pre_mistake";
+        Assert.True(PlayManager.GetBoolGameOver());
+        StageManager.now_concrete = 1;
+        Assert.False(PlayManager.GetBoolGameOver());
+    }
 }
