@@ -47,8 +47,25 @@ public class PlayScreenTests : PlayScene
         Child(sides, "NG_area_left");
         Child(sides, "NG_area_right");
         GameObject sub = Make("SubCamera", typeof(Camera), typeof(SubCamera));
+        GameObject canvases = Make("Canvas_parent");
+        Child(canvases, "Canvas_fail");
+        Child(canvases, "Canvas_success");
+        var opening = Child(canvases, "Canvas_opening", typeof(PlayFlameText)).GetComponent<PlayFlameText>();
+        foreach (string field in new[] { "moji_num_text", "level_num_text", "sponsor_string_text", "description_string_text" })
+        {
+            typeof(PlayFlameText).GetField(field).SetValue(opening, Label(canvases, field));
+        }
+        var finish = Make("finish", typeof(PlayFlameFinishText)).GetComponent<PlayFlameFinishText>();
+        finish.target_num_text = Label(finish.gameObject, "target");
+        finish.height_num_text = Label(finish.gameObject, "height");
         StageManager.now_height = 2f;
         Host.Step(0.02f);
+
+        Assert.Same(canvases, PlayManager.UI_parent);
+        Assert.Equal("Canvas_success", PlayManager.success_UI.name);
+        Assert.Equal("6", opening.moji_num_text.text);
+        Assert.Equal("27", opening.level_num_text.text);
+        Assert.Equal(new[] { "12.00", "2.00" }, new[] { finish.target_num_text.text, finish.height_num_text.text });
 
         Assert.Equal("12.00", GetField<Text>(parameter, "target_height_text").text);
         Assert.Equal("27", GetField<Text>(parameter, "level").text);
