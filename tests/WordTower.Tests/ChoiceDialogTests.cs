@@ -5,15 +5,22 @@ using UnityEngine.UI;
 /// <summary>Jobs 5 to 8: buying a stage, levelling up, deleting data and quitting through the confirmation dialog.</summary>
 public class ChoiceDialogTests : GameTest
 {
-    /// <summary>The menu canvas with its money header, and the dialog two levels below it, hidden until a choice opens it.</summary>
-    static (UI_Function_choice dialog, UI_Menu_Canvas_Function header) Dialog()
+    /// <summary>The menu canvas with its level and money header.</summary>
+    internal static UI_Menu_Canvas_Function Header()
     {
-        GameObject canvas = Make("Canvas", typeof(AudioSource), typeof(UI_Menu_Canvas_Function));
-        var header = canvas.GetComponent<UI_Menu_Canvas_Function>();
+        var header = Make("Canvas", typeof(AudioSource), typeof(UI_Menu_Canvas_Function)).GetComponent<UI_Menu_Canvas_Function>();
         header.Level_text = Make("Level_text", typeof(Text)).GetComponent<Text>();
         header.Money_text = Make("Money_text", typeof(Text)).GetComponent<Text>();
         header.open = new AudioClip();
         header.close = new AudioClip();
+        return header;
+    }
+
+    /// <summary>The menu canvas with its money header, and the dialog two levels below it, hidden until a choice opens it.</summary>
+    static (UI_Function_choice dialog, UI_Menu_Canvas_Function header) Dialog()
+    {
+        UI_Menu_Canvas_Function header = Header();
+        GameObject canvas = header.gameObject;
         GameObject panel = Child(canvas, "UI_choice");
         panel.SetActive(false);
         GameObject dialogObject = Child(panel, "choice", typeof(UI_Function_choice));

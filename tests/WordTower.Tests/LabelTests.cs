@@ -12,12 +12,8 @@ public class LabelTests : GameTest
         GameObject status = Make("status", typeof(UI_display_status));
         Text level = Child(Child(status, "image_level"), "Level_text", typeof(Text)).GetComponent<Text>();
         Text money = Child(Child(status, "image_money"), "Text", typeof(Text)).GetComponent<Text>();
-        GameObject canvas = Make("Canvas", typeof(AudioSource), typeof(UI_Menu_Canvas_Function));
-        var header = canvas.GetComponent<UI_Menu_Canvas_Function>();
-        header.Level_text = Make("Level_text", typeof(Text)).GetComponent<Text>();
-        header.Money_text = Make("Money_text", typeof(Text)).GetComponent<Text>();
-        header.open = new AudioClip();
-        header.close = new AudioClip();
+        UI_Menu_Canvas_Function header = ChoiceDialogTests.Header();
+        GameObject canvas = header.gameObject;
         Host.Step(0.1f);
 
         Assert.Equal(new[] { "7", "12345" }, new[] { level.text, money.text });

@@ -3,6 +3,16 @@ using UnityEngine;
 /// <summary>Job 23: the turn loop from the first part to the game's end.</summary>
 public class TurnLoopTests : PlayScene
 {
+    /// <summary>Plays "ツミキ" until its second part hangs on the crane.</summary>
+    GameObject ToSecondPart()
+    {
+        Play("ツミキ");
+        Host.Step(frame);
+        Drop();
+        Until("draw");
+        return PlayManager.GetNowParts();
+    }
+
     [Fact]
     public void A_three_part_stage_is_played_through_to_the_success_overlay()
     {
@@ -45,11 +55,7 @@ public class TurnLoopTests : PlayScene
     [Fact]
     public void A_drop_on_nothing_is_a_mistake_after_3_5_s_and_without_concrete_the_game_is_over()
     {
-        Play("ツミキ");
-        Host.Step(frame);
-        Drop();
-        Until("draw");
-        GameObject second = PlayManager.GetNowParts();
+        GameObject second = ToSecondPart();
 
         Drop();
         Host.Run(3.4f, frame);
@@ -151,11 +157,7 @@ public class TurnLoopTests : PlayScene
     [Fact]
     public void A_pre_mistake_discards_the_hanging_part_and_hangs_the_earlier_one_again()
     {
-        Play("ツミキ");
-        Host.Step(frame);
-        Drop();
-        Until("draw");
-        GameObject second = PlayManager.GetNowParts();
+        GameObject second = ToSecondPart();
         Drop();
         Touch(second, PlayManager.GetPreParts());
         Until("draw");
