@@ -152,7 +152,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Calls the named method of a component, private ones included, as the engine's messages do.</summary>
+        /// <summary>Calls the named method of a script, private ones included, as the engine's messages do.</summary>
         internal static void Call(Component c, string methodName, object value)
         {
             for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)

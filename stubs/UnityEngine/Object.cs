@@ -118,7 +118,7 @@ namespace UnityEngine
         {
             foreach (Component c in components.ToArray())
             {
-                Host.Call(c, methodName, value);
+                if (c is MonoBehaviour) Host.Call(c, methodName, value);
             }
         }
     }
