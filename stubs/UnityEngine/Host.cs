@@ -182,14 +182,14 @@ namespace UnityEngine
 
         internal static Object Clone(Object original, Vector3 position, Quaternion rotation)
         {
-            Object clone = Clone(original, null);
+            Object clone = Clone(original);
             Transform t = clone is GameObject go ? go.transform : (clone as Component)?.transform;
             t.position = position;
             t.rotation = rotation;
             return clone;
         }
 
-        internal static Object Clone(Object original, Transform parent)
+        internal static Object Clone(Object original)
         {
             GameObject source = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>();

@@ -25,12 +25,11 @@ namespace UnityEngine
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && destroyed; }
         public override int GetHashCode() { return base.GetHashCode(); }
 
-        public static Object Instantiate(Object original) { return Host.Clone(original, null); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             return Host.Clone(original, position, rotation);
         }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Host.Clone(original, null); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Host.Clone(original); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return (T)Host.Clone(original, position, rotation);
@@ -132,9 +131,6 @@ namespace UnityEngine
         public Transform transform { get { return owner.transform; } }
         public string tag { get { return owner.tag; } set { owner.tag = value; } }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
-        public void SendMessage(string methodName) { owner.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
 
         // Called on a fresh clone so that reference-typed state is not shared with the original.
         internal virtual void OnCloned() { }
