@@ -14,20 +14,23 @@ namespace UnityEngine
         internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
         internal static string pendingScene;
 
-        /// <summary>Steps one frame: pending Starts, FixedUpdate, Update, then destroys and a scene load.</summary>
+        /// <summary>
+        /// Steps one frame: pending Starts (none for a behaviour destroyed before it), FixedUpdate
+        /// unless time is stopped, Update, then destroys and a scene load.
+        /// </summary>
         public static void Step(float delta)
         {
             Time.Advance(delta);
             MonoBehaviour[] live = Behaviours().ToArray();
             foreach (MonoBehaviour b in live)
             {
-                if (Runs(b) && !b.started)
+                if (Runs(b) && !b.started && !pendingDestroys.Contains(b) && !pendingDestroys.Contains(b.gameObject))
                 {
                     b.started = true;
                     Call(b, "Start", null);
                 }
             }
-            foreach (MonoBehaviour b in live) if (Runs(b) && b.started) Call(b, "FixedUpdate", null);
+            if (Time.timeScale > 0) foreach (MonoBehaviour b in live) if (Runs(b) && b.started) Call(b, "FixedUpdate", null);
             foreach (MonoBehaviour b in live) if (Runs(b) && b.started) Call(b, "Update", null);
             EndFrame();
         }

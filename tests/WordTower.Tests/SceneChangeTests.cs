@@ -29,6 +29,22 @@ public class SceneChangeTests : GameTest
     }
 
     [Fact]
+    public void A_scene_with_its_own_music_manager_keeps_the_music_on_the_first()
+    {
+        GameObject audio = Make("AudioManager", typeof(AudioSource), typeof(AudioManager));
+        audio.GetComponent<AudioManager>().menu_BGM = new AudioClip();
+        Host.Step(0.1f);
+        SceneManager.LoadScene("Title");
+        Host.Step(0.1f);
+        GameObject second = Make("AudioManager", typeof(AudioSource), typeof(AudioManager));
+        Host.Step(0.1f);
+
+        Assert.True(second == null);
+        AudioManager.SetChangeBGM("menu");
+        Assert.Same(audio.GetComponent<AudioManager>().menu_BGM, audio.GetComponent<AudioSource>().clip);
+    }
+
+    [Fact]
     public void A_retry_reloads_the_scene_with_fresh_parts_and_the_picture_follows_the_mode()
     {
         SceneManager.LoadScene("Play");

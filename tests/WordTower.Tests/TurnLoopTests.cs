@@ -53,7 +53,7 @@ public class TurnLoopTests : PlayScene
     }
 
     [Fact]
-    public void A_drop_on_nothing_is_a_mistake_after_3_5_s_and_without_concrete_the_game_is_over()
+    public void A_drop_on_nothing_is_a_mistake_after_3_5_s_and_the_part_hangs_again()
     {
         GameObject second = ToSecondPart();
 
@@ -67,12 +67,21 @@ public class TurnLoopTests : PlayScene
         Assert.Null(PlayManager.mistake_name);
         Assert.Same(second, PlayManager.GetNowParts());
         Assert.Same(second.GetComponent<Rigidbody2D>(), crane.GetComponent<DistanceJoint2D>().connectedBody);
+    }
 
+    [Fact]
+    public void Without_concrete_a_mistake_ends_the_game_and_time_stands_still_under_the_overlay()
+    {
+        ToSecondPart();
         StageManager.now_concrete = 0;
         Drop();
         Host.Run(3.6f, frame);
         Assert.True(fail.activeSelf);
         Assert.Equal("Fail", StageManager.UI_name);
+
+        Host.Run(2.5f, frame);
+        Assert.Equal("wait", phaseManager.Phase);
+        Assert.Same(crane.GetComponent<Rigidbody2D>(), crane.GetComponent<DistanceJoint2D>().connectedBody);
     }
 
     static BoxCollider2D Body(string name, RigidbodyConstraints2D constraints = RigidbodyConstraints2D.None)
