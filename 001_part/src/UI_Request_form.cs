@@ -27,7 +27,7 @@ public class UI_Request_form : MonoBehaviour
     [SerializeField] GameObject select_object;
 
     // 警告文保存
-    int level_;
+    int level_ = -1;
 
     // ステージ表示テキスト
     [SerializeField] Text NameStageText;
@@ -66,7 +66,7 @@ public class UI_Request_form : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // level_ starts at 0, so the limit text is set on the first frame.
+        // level_ starts at -1, so the limit text is set on the first frame.
         if (level_ != SaveDataManager.GetPlayLevel())
         {
             if (!configManager.instance.sample_game)

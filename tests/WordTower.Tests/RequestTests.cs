@@ -79,6 +79,14 @@ public class RequestTests : GameTest
         Assert.Equal("カタカナで最大10文字まで", GetField<Text>(form, "NameStageText").text);
     }
 
+    [Fact]
+    public void A_new_player_at_level_0_gets_the_word_limit_on_the_first_frame()
+    {
+        Form(0);
+        Assert.Equal(13, Field("word_text_InputField").characterLimit);
+        Assert.Equal("カタカナで最大13文字まで", GetField<Text>(form, "NameStageText").text);
+    }
+
     UI_Request_input input;
     InputField code;
 
