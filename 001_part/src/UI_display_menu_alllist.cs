@@ -175,10 +175,7 @@ public class UI_display_menu_alllist : MonoBehaviour
                 void _OnClick2() => SetMessage(); child.GetComponent<Button>().onClick.AddListener(_OnClick2);
 
                 //クリアしているか判定
-                if(!SaveDataManager.GetBoolClearStage(list_string[i][0]))
-                {
-                    child.transform.Find("GO_Button/kanryo").gameObject.SetActive(false);
-                }
+                child.transform.Find("GO_Button/kanryo").gameObject.SetActive(SaveDataManager.GetBoolClearStage(list_string[i][0]));
 
             }
             i++;

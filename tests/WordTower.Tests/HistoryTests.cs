@@ -50,6 +50,24 @@ public class HistoryTests : GameTest
         Assert.Equal(Text("UI_charactor_text/UI_request_start"), phaseManager.message);
     }
 
+    [Fact]
+    public void Each_row_shows_the_clear_mark_of_its_own_stage_on_every_page()
+    {
+        MakeManagers();
+        for (int i = 0; i < 11; i++)
+        {
+            StageManager.stage_name = kana[i] + "ロロ";
+            SaveDataManager.SetPlayAllList();
+        }
+        SaveDataManager.SetPlayScore("アロロ", 2f);
+        UI_display_menu_alllist list = Screen(out GameObject rows, out _);
+        Assert.False(rows.transform.Find("button_image_stage_0/GO_Button/kanryo").gameObject.activeSelf);
+
+        list.SetNext();
+        Assert.Equal("アロロ", Row(rows, 0, "stage_text"));
+        Assert.True(rows.transform.Find("button_image_stage_0/GO_Button/kanryo").gameObject.activeSelf);
+    }
+
     /// <summary>The history screen: its caption, the rows' container with row 0, the page text and the paging buttons, started.</summary>
     static UI_display_menu_alllist Screen(out GameObject rows, out GameObject paging)
     {
