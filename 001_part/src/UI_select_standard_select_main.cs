@@ -261,10 +261,16 @@ public class UI_select_standard_select_main : MonoBehaviour
             if (select_cchild.name == "button_image_block_cover")
             {
                 int int_number = number;
+                // Undoes SetNotBuyObject, as the slots are shared by every sheet.
+                select_cchild.GetComponent<Button>().interactable = true;
                 // These listeners are added on every rebuild without clearing, so repeated
                 // rebuilds stack them.
                 select_cchild.GetComponent<Button>().onClick.AddListener(() => SetStageInfo(int_number));
                 select_cchild.GetComponent<Button>().onClick.AddListener(() => SetBoughtTime());
+            }
+            else if(select_cchild.name == "GO_bought_Button")
+            {
+                select_cchild.GetComponent<Image>().color = Color.white;
             }
         }
     }

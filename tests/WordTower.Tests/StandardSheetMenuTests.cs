@@ -81,6 +81,22 @@ public class StandardSheetMenuTests : GameTest
     }
 
     [Fact]
+    public void An_affordable_stage_opens_again_after_a_dearer_genre_was_shown()
+    {
+        var (genres, stages) = Menu();
+        SaveDataManager.SetPlayMoney(450000);
+
+        genres.SetSelectDiffculty("expert");
+        Slots(genres)[0].transform.Find("GO_Button").GetComponent<Button>().onClick.Invoke();
+        genres.SetSelectDiffculty("normal");
+        Slots(genres)[0].transform.Find("GO_Button").GetComponent<Button>().onClick.Invoke();
+
+        GameObject slot = Slots(stages)[0];
+        Assert.True(slot.transform.Find("button_image_block/button_image_block_cover").GetComponent<Button>().interactable);
+        Assert.Equal(Color.white, slot.transform.Find("button_image_block/GO_bought_Button").GetComponent<Image>().color);
+    }
+
+    [Fact]
     public void The_tutorial_sheet_is_free_and_plays_as_practice()
     {
         var (_, stages) = Menu();
