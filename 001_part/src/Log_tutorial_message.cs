@@ -42,6 +42,7 @@ public class Log_tutorial_message : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+		count = PlayManager.parts_number;
 		switch (PlayManager.parts_number) {
 
 		case 0:
@@ -49,8 +50,8 @@ public class Log_tutorial_message : MonoBehaviour {
 				text_message.text = strings_message [0];
 				break;
 
-			// count holds the part number whose step is pending; strings_message_bool[count] marks
-			// that step as shown, so the pop-up animation and sound fire once.
+			// count holds the current part number, whose step is pending; strings_message_bool[count]
+			// marks that step as shown, so the pop-up animation and sound fire once.
 			case 1:
 			if(GetBoolMassageChange()){
 				animator.Play ("LogSpawn_animation",0,0);

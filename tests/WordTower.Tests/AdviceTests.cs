@@ -75,9 +75,7 @@ public class AdviceTests : GameTest
         Assert.Equal(Advice("play_tutorial"), Shown(log, "Log_draw_tutorial(Clone)"));
 
         string[] hints = Text("tutorial_message").Split(';');
-        GameObject board = Make("tutorial", typeof(Animator), typeof(AudioSource), typeof(Log_tutorial_message));
-        board.GetComponent<Log_tutorial_message>().txt_name = "tutorial_message";
-        Text text = Child(board, "Text", typeof(Text)).GetComponent<Text>();
+        GameObject board = TutorialBoard(out Text text);
         GameObject hintsObject = Make("anime", typeof(UI_tutorial_animechild));
         GameObject first = Child(hintsObject, "hint_0"), second = Child(hintsObject, "hint_1");
         var anime = hintsObject.GetComponent<UI_tutorial_animechild>();
@@ -106,6 +104,37 @@ public class AdviceTests : GameTest
         Assert.Equal(hints[2], text.text);
         Assert.Single(board.GetComponent<AudioSource>().plays);
         Assert.True(first.activeSelf);
+    }
+
+    static GameObject TutorialBoard(out Text text)
+    {
+        GameObject board = Make("tutorial", typeof(Animator), typeof(AudioSource), typeof(Log_tutorial_message));
+        board.GetComponent<Log_tutorial_message>().txt_name = "tutorial_message";
+        text = Child(board, "Text", typeof(Text)).GetComponent<Text>();
+        return board;
+    }
+
+    [Fact]
+    public void Each_tutorial_part_pops_its_step_once_and_parts_2_and_3_show_their_hints()
+    {
+        MakeManagers();
+        StageManager.now_concrete = 150;
+        string[] hints = Text("tutorial_message").Split(';');
+        GameObject board = TutorialBoard(out Text text);
+        GameObject tap = Make("TapArea");
+        for (int part = 1; part <= 3; part++)
+        {
+            PlayManager.parts_number = part;
+            TouchManager.selectedGameObject = null;
+            Host.Step(0.02f);
+            Assert.Equal(hints[2 * part - 1], text.text);
+            TouchManager.selectedGameObject = tap;
+            StageManager.now_concrete -= 25;
+            Host.Step(0.02f);
+            Host.Step(0.02f);
+            Assert.Equal(hints[2 * part], text.text);
+            Assert.Equal(part, board.GetComponent<AudioSource>().plays.Count);
+        }
     }
 
     [Fact]
