@@ -231,7 +231,7 @@ public class log_massage : MonoBehaviour
              SetMessage("UI_alarm_high_miss");
 
         }
-        else if(log_name.IndexOf("UI_alarm_concrate") != -1 && StageManager.GetBoolConcreteAlarm())
+        else if(log_name.IndexOf("UI_alarm_concrate") != -1 && !StageManager.GetBoolConcreteAlarm())
         {
             SetSoundAlarm("UI_alarm_cansell", audio_good);
             SetMessage("UI_alarm_cansell");

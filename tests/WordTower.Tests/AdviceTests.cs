@@ -68,6 +68,20 @@ public class AdviceTests : GameTest
     }
 
     [Fact]
+    public void A_resolved_concrete_alarm_gives_way_to_the_cancel_advice()
+    {
+        GameObject log = AdviceLog("");
+        Shown(log);
+        phaseManager.setPhaseDraw();
+        PlayManager.parts_number = 1;
+        StageManager.now_height = 100f;
+        StageManager.now_concrete = 10;
+        Assert.Equal(Advice("UI_alarm_concrate"), Shown(log));
+        StageManager.now_concrete = 90;
+        Assert.Equal(Advice("UI_alarm_cansell"), Shown(log));
+    }
+
+    [Fact]
     public void The_tutorial_hints_advance_by_part_and_by_concrete_spent()
     {
         GameObject log = AdviceLog("practice");
