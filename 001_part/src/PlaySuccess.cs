@@ -92,7 +92,7 @@ public class PlaySuccess : MonoBehaviour {
         //stageclear
         if (!once && time > timelimit_pre) {
             once = true;
-            if (StageManager.now_height > StageManager.target_height) {
+            if (StageManager.now_height >= StageManager.target_height) {
                 SetPreSuccess();
                 // FinishedPoint must be raised before SetHighHeight, which treats a count of 1 as
                 // the first clear.

@@ -99,6 +99,18 @@ public class ResultTests : PlayScene
     }
 
     [Fact]
+    public void A_tower_exactly_at_the_target_height_is_a_clear_with_its_records()
+    {
+        Result("トーナメント", "standard", 0f, 30);
+        StageManager.now_height = StageManager.target_height;
+        Host.Run(2.6f);
+        Assert.False(Shown("Log_massage"));
+        Assert.True(Shown("button_image_score"));
+        Assert.Equal(StageManager.target_height, SaveDataManager.GetHighHeight());
+        Assert.StartsWith("トーナメント,", SaveDataManager.clear_stage_alllist[0]);
+    }
+
+    [Fact]
     public void Pay_is_half_for_a_replay_without_a_record_seventy_percent_for_random_and_half_for_requests()
     {
         int Pay(string mode, float saved)
