@@ -17,7 +17,7 @@ public class ChoiceDialogTests : GameTest
     }
 
     /// <summary>The menu canvas with its money header, and the dialog two levels below it, hidden until a choice opens it.</summary>
-    static (UI_Function_choice dialog, UI_Menu_Canvas_Function header) Dialog()
+    internal static (UI_Function_choice dialog, UI_Menu_Canvas_Function header) Dialog()
     {
         UI_Menu_Canvas_Function header = Header();
         GameObject canvas = header.gameObject;
@@ -33,7 +33,7 @@ public class ChoiceDialogTests : GameTest
     }
 
     /// <summary>Opens the dialog, as the button that set the choice does, and steps a frame.</summary>
-    static void Open(UI_Function_choice dialog)
+    internal static void Open(UI_Function_choice dialog)
     {
         dialog.transform.parent.gameObject.SetActive(true);
         Host.Step(0.1f);

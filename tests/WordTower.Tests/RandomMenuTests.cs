@@ -52,12 +52,11 @@ public class RandomMenuTests : GameTest
         GameObject panel = Make("menu_random", typeof(UI_display_menu_random));
         var menu = panel.GetComponent<UI_display_menu_random>();
         menu.stage_text_name = file;
-        menu.block_int = 1;
         menu.image_object_list = new System.Collections.Generic.List<GameObject>();
         menu.false_image_object = Prefab("false_image");
         Child(panel, "Text", typeof(Text));
-        buttons = new GameObject[2];
-        for (int i = 0; i < 2; i++)
+        buttons = new GameObject[10];
+        for (int i = 0; i < 10; i++)
         {
             buttons[i] = Child(panel, "button_image_stage_" + i, typeof(Button));
             Child(buttons[i], "sponser_text", typeof(Text));
@@ -68,7 +67,7 @@ public class RandomMenuTests : GameTest
     }
 
     [Fact]
-    public void The_quarter_hour_file_shows_its_version_and_blocks_a_slot_below_level_60()
+    public void The_quarter_hour_file_shows_its_version_and_blocks_four_slots_below_level_60()
     {
         MakeManagers();
         int quarter = DateTime.Now.Minute / 15;
@@ -77,13 +76,16 @@ public class RandomMenuTests : GameTest
         Host.Step(0.1f);
 
         Assert.Equal("中型の今だけ工事Ver" + quarter * 15, panel.transform.Find("Text").GetComponent<Text>().text);
-        Assert.Equal(rows[1].Split(',')[3], buttons[1].transform.Find("sponser_text").GetComponent<Text>().text);
-        Assert.Single(Array.FindAll(buttons, b => b == null));
-        Assert.NotNull(panel.transform.Find("false_image(Clone)"));
+        Assert.Equal(4, Array.FindAll(buttons, b => b == null).Length);
+        int covers = 0;
+        foreach (Transform t in panel.transform) if (t.name == "false_image(Clone)") covers++;
+        Assert.Equal(4, covers);
 
         GameObject open = Array.Find(buttons, b => b != null);
+        string[] row = rows[Array.IndexOf(buttons, open)].Split(',');
+        Assert.Equal(row[3], open.transform.Find("sponser_text").GetComponent<Text>().text);
         open.GetComponent<Button>().onClick.Invoke();
-        Assert.Equal(rows[Array.IndexOf(buttons, open)].Split(',')[0], StageManager.stage_name);
+        Assert.Equal(row[0], StageManager.stage_name);
         Assert.Equal("random", StageManager.stage_playmode);
         Assert.Equal(Text("UI_charactor_text/UI_random_start"), phaseManager.message);
     }

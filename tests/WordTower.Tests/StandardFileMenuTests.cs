@@ -49,6 +49,31 @@ public class StandardFileMenuTests : GameTest
     }
 
     [Fact]
+    public void Buying_all_ten_stages_of_the_file_brings_the_all_bought_message()
+    {
+        MakeManagers();
+        var (dialog, _) = ChoiceDialogTests.Dialog();
+        SaveDataManager.SetPlayMoney(10 * phaseManager.stage_difficulty_price[1]);
+        GameObject panel = Make("menu_standard", typeof(UI_display_menu_standard));
+        panel.GetComponent<UI_display_menu_standard>().stage_text_name = "word_standard_easy";
+        Child(panel, "Text", typeof(Text));
+        GameObject[] buttons = new GameObject[10];
+        for (int i = 0; i < 10; i++) buttons[i] = StageButton(panel, i);
+        Host.Step(0.1f);
+
+        foreach (GameObject button in buttons)
+        {
+            Assert.NotEqual(Text("UI_charactor_text/UI_standard_allclear"), phaseManager.message);
+            button.transform.Find("button_image_block/button_image_block_cover").GetComponent<Button>().onClick.Invoke();
+            ChoiceDialogTests.Open(dialog);
+            dialog.YesPushed();
+            Host.Step(0.1f);
+        }
+        Assert.Equal(0, SaveDataManager.GetPlayMoney());
+        Assert.Equal(Text("UI_charactor_text/UI_standard_allclear"), phaseManager.message);
+    }
+
+    [Fact]
     public void With_money_at_the_start_a_locked_stage_offers_its_purchase()
     {
         MakeManagers();
