@@ -107,7 +107,7 @@ public class SaveDataManager : MonoBehaviour{
         string alltext = StageManager.stage_name + "," + StageManager.stage_formal_name + "," + StageManager.stage_description + "," + StageManager.sponsor_name;
         // An identical entry is moved to the front instead of being duplicated.
         if (clear_stage_alllist.Contains(alltext)) {//前に進めたならば、既存を消す
-            clear_stage_alllist.RemoveAt(clear_stage_alllist.FindIndex(s => s.EndsWith(alltext)));
+            clear_stage_alllist.Remove(alltext);
         }
 
         // The list keeps at most 200 entries with the newest at index 0. When it is full, index
@@ -156,8 +156,9 @@ public class SaveDataManager : MonoBehaviour{
     //データ初期化
     public static void SetPlayReset(){
         SaveData.Clear();
-        // clear_stage_list is reread so that it matches the emptied store.
+        // Both lists are reread so that they match the emptied store.
         clear_stage_list = SaveData.GetList<string>("clear_stage_list");
+        clear_stage_alllist = SaveData.GetList<string>("clear_stage_alllist");
     }
 
     /// <summary>

@@ -50,11 +50,11 @@ public class UI_ControllButton : MonoBehaviour
         // switch below may override this.
         if(StageManager.now_concrete > StageManager.concrete_fixed_pay)
         {
-            SetFalsePassButton();
+            SetTruePassButton();
         }
         else
         {
-            SetTruePassButton();
+            SetFalsePassButton();
         }
 
         // Down is enabled only once the stack is above 3.

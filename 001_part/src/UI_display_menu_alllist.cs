@@ -75,7 +75,7 @@ public class UI_display_menu_alllist : MonoBehaviour
             list_little_string = SaveDataManager.clear_stage_alllist.GetRange(page_number* (page_next_int), number_count % page_next_int);
 
         }else{
-            list_little_string = SaveDataManager.clear_stage_alllist.GetRange(page_number* (page_next_int), (page_next_int));
+            list_little_string = SaveDataManager.clear_stage_alllist.GetRange(page_number* (page_next_int), Math.Min(page_next_int, number_count));
         }
     }
 

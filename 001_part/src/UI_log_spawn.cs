@@ -50,9 +50,11 @@ public class UI_log_spawn : MonoBehaviour
                     }
                 }
             }
-            for (int num = 0; num < Log_array.Count; num++)
+            // Slots and slide timers past the shown popups are dropped, so a new popup takes the
+            // slot after the last one shown.
+            for (int num = Log_array_pos.Count - 1; num >= 0; num--)
             {
-                if (Log_array_pos.Count < num)
+                if (Log_array.Count <= num)
                 {
                     Log_array_pos.RemoveAt(num);
                     startTime.RemoveAt(num);
@@ -68,6 +70,7 @@ public class UI_log_spawn : MonoBehaviour
                     Log_array.RemoveAt(num);
                     Log_array_timelimit.RemoveAt(num);
                     Destroy(destroy_obj);
+                    num--;
 
                     // When a popup expires, every remaining popup's slide timer restarts.
                     for (int loop_num = 0; loop_num < Log_array.Count; loop_num++)
@@ -87,8 +90,8 @@ public class UI_log_spawn : MonoBehaviour
         GameObject log_image_obj = Instantiate(Log_image[num]);
         log_image_obj.transform.SetParent(this.gameObject.transform, false);
 
-        // Each new popup sits one more template step further than the last: the third at three
-        // times the template's y.
+        // Each new popup sits one more template step further than the last shown: the third at
+        // three times the template's y.
         log_image_obj.transform.localPosition = new Vector3(log_image_obj.transform.localPosition.x, log_image_obj.transform.localPosition.y * (Log_array_pos.Count + 1), 0);
 
         Log_array.Add(log_image_obj);

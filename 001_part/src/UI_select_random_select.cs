@@ -132,12 +132,8 @@ public class UI_select_random_select : MonoBehaviour
         //シートデータ受け取るデータ準備
         string type = UIManager.GetTypeText(int_button_number);
         //ボタンを押したとき
-        if (UIManager.Now_type != null)
-        {
-            // Listeners are cleared only once a type has been chosen; before that, the first setup
-            // adds onto whatever the button already had.
-            select_buttons[int_button_number].onClick.RemoveAllListeners();
-        }
+        // Listeners are cleared on every setup, so a click runs only this difficulty's type.
+        select_buttons[int_button_number].onClick.RemoveAllListeners();
         // type is captured per call, so each button keeps its own value rather than the loop
         // counter.
         select_buttons[int_button_number].onClick.AddListener(() => SetRandomType(type));

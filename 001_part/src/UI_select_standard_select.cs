@@ -115,11 +115,8 @@ public class UI_select_standard_select : MonoBehaviour
         //シートデータ受け取るデータ準備
         string type = UIManager.GetTypeText(int_button_number);
         //ボタンを押したとき
-        if (UIManager.Now_type != null)
-        {
-            // Listeners are reset only once a type exists; the first setup appends.
-            select_buttons[int_button_number].onClick.RemoveAllListeners();
-        }
+        // Listeners are reset on every setup, so a click runs only this difficulty's type.
+        select_buttons[int_button_number].onClick.RemoveAllListeners();
         // Type is stored before the stage screen is built from it.
         select_buttons[int_button_number].onClick.AddListener(() => SetType(type));
 

@@ -174,11 +174,8 @@ public class UI_select_standard_select_main : MonoBehaviour
         int int_number = int_button_number;
 
         //ボタンを押したとき
-        if (UIManager.Now_type != null)
-        {
-            // Cleared only once a type exists; otherwise listeners are appended.
-            select_buttons[int_button_number].onClick.RemoveAllListeners();
-        }
+        // Cleared on every rebuild, so a click sets the stage once.
+        select_buttons[int_button_number].onClick.RemoveAllListeners();
         select_buttons[int_button_number].onClick.AddListener(() => SetStageInfo(int_number));
 
         select_buttons[int_button_number].onClick.AddListener(() => SetMessage());
@@ -263,8 +260,8 @@ public class UI_select_standard_select_main : MonoBehaviour
                 int int_number = number;
                 // Undoes SetNotBuyObject, as the slots are shared by every sheet.
                 select_cchild.GetComponent<Button>().interactable = true;
-                // These listeners are added on every rebuild without clearing, so repeated
-                // rebuilds stack them.
+                // Cleared first, as the cover is set up again on every rebuild.
+                select_cchild.GetComponent<Button>().onClick.RemoveAllListeners();
                 select_cchild.GetComponent<Button>().onClick.AddListener(() => SetStageInfo(int_number));
                 select_cchild.GetComponent<Button>().onClick.AddListener(() => SetBoughtTime());
             }

@@ -186,6 +186,9 @@ public class log_massage : MonoBehaviour
 
     private void DrawPhaseMessage()
     {
+        // The message shown before this step's alarms, e.g. the wait message the advice follows.
+        string wait_name = log_name;
+
         //アラート
         if (PlayManager.GetBoolLastOne())//最後の一つの駒
         {
@@ -237,11 +240,11 @@ public class log_massage : MonoBehaviour
             SetMessage("UI_alarm_cansell");
         }
 
-        // The advice below is chosen once per draw phase, just after a wait message, so log_name
-        // still holds that wait message.
+        // The advice below is chosen once per draw phase, just after a wait message, so wait_name
+        // holds that wait message even when an alarm has just replaced it.
         if (!once)
         {
-            switch (log_name)
+            switch (wait_name)
             {
                 //注意メッセージ
                 case "UI_wait_mistake":
@@ -336,7 +339,7 @@ public class log_massage : MonoBehaviour
         if(StageManager.GetBoolDifficultyHighlevel())
         {
             //上級
-            DrawPhaseMessageNormal("UI_highlevel_", super_message_total);
+            DrawPhaseMessageNormal("UI_highlevel_", high_message_total);
 
         }else
         {
@@ -349,10 +352,10 @@ public class log_massage : MonoBehaviour
     {
             if (StageManager.now_concrete > 250)
             {
-                // Above 250 concrete, two extra slots are rolled and only num+1 shows fever, so 1
-                // in num+2; i == num builds a message name past the numbered range.
+                // Above 250 concrete, two extra slots are rolled and both show fever, so 2 in
+                // num+2.
                 int i = Random.Range(0, num+2);
-                if (i == num+1)
+                if (i >= num)
                 {
                    SetMessage("UI_alarm_fever");
 

@@ -19,6 +19,7 @@ public class sample_text : MonoBehaviour {
                 // Splitting "\r\n" on "\r" and "\n" separately leaves empty entries, and any entry
                 // whose level is 0 is skipped.
                 string[] s = stage_name.Split( new string[]{"\r","\n"}, System.StringSplitOptions.None );
+                text.text = string.Empty;
                 for (int i = 0; i < s.Length; i++)
                 {
                     Debug.Log(s[i] + s[i].Length);

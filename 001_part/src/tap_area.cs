@@ -120,8 +120,8 @@ public class tap_area : MonoBehaviour
     private void finishConcrete()
     {
         // If the stroke ends within 0.5 of its start, the first bead is welded to the last,
-        // forming a closed ring.
-        if (Vector2.Distance(pre_concrete.transform.position, first_concrete.transform.position) < concrete_tie_difference)
+        // forming a closed ring; a stroke of one bead has no ring to close.
+        if (pre_concrete != first_concrete && Vector2.Distance(pre_concrete.transform.position, first_concrete.transform.position) < concrete_tie_difference)
         {
             first_concrete.GetComponent<FixedJoint2D>().enabled = true;
             first_concrete.GetComponent<FixedJoint2D>().connectedBody = pre_concrete.GetComponent<Rigidbody2D>();

@@ -82,6 +82,39 @@ public class AdviceTests : GameTest
     }
 
     [Fact]
+    public void Plenty_of_concrete_can_roll_the_fever_advice_past_the_numbered_ones()
+    {
+        GameObject log = AdviceLog("");
+        Shown(log);
+        phaseManager.setPhaseDraw();
+        PlayManager.parts_number = 1;
+        StageManager.now_height = 3f;
+        StageManager.now_concrete = 300;
+        Host.Seed(31);
+        // This seed's first roll is 17, one past the last numbered advice.
+        Assert.Equal(Advice("UI_alarm_fever"), Shown(log));
+    }
+
+    [Fact]
+    public void An_alarm_in_the_draw_after_a_mistake_keeps_the_mistake_warnings_rising()
+    {
+        GameObject log = AdviceLog("");
+        Shown(log);
+        PlayManager.parts_number = 1;
+        StageManager.now_height = 100f;
+        PlayManager.mistake_name = "mistake";
+        foreach (int concrete in new[] { 10, 10, 90 })
+        {
+            phaseManager.setPhaseWait();
+            Host.Step(0.02f);
+            phaseManager.setPhaseDraw();
+            StageManager.now_concrete = concrete;
+            Host.Step(0.02f);
+        }
+        Assert.Equal(Advice("UI_mistake_1"), Shown(log));
+    }
+
+    [Fact]
     public void The_tutorial_hints_advance_by_part_and_by_concrete_spent()
     {
         GameObject log = AdviceLog("practice");

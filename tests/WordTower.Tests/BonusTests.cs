@@ -150,5 +150,7 @@ public class BonusTests : PlayScene
         Assert.Equal(-160f, log.Log_array[3].transform.localPosition.y);
         Host.Run(3.1f, frame);
         Assert.Empty(log.Log_array);
+        StageManager.SetFixedPoint();
+        Assert.Equal(-40f, log.Log_array[0].transform.localPosition.y);
     }
 }

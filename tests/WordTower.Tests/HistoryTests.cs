@@ -101,9 +101,13 @@ public class HistoryTests : GameTest
     }
 
     [Fact]
-    public void A_single_page_hides_the_paging_and_shows_no_page_number()
+    public void An_empty_history_or_a_single_page_hides_the_paging_and_shows_no_page_number()
     {
         MakeManagers();
+        UI_display_menu_alllist empty = Screen(out _, out GameObject emptyPaging);
+        Assert.False(emptyPaging.activeSelf);
+        Assert.Equal(string.Empty, empty.page_Text.text);
+
         StageManager.stage_name = "ツミキ";
         SaveDataManager.SetPlayAllList();
         UI_display_menu_alllist list = Screen(out GameObject rows, out GameObject paging);
