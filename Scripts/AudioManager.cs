@@ -52,8 +52,6 @@ public class AudioManager : MonoBehaviour {
 		audiosource.enabled = true;
 	}
 
-	static Dictionary<string,int> q;
-
 	/// <summary>
 	/// Only swaps the clip; it does not call Play. "practice" shares the easy track, and unknown
 	/// names fall back to the menu track.

@@ -48,7 +48,7 @@ public class Parts_spawner : MonoBehaviour {
 		this.gameObject.GetComponent<SpriteRenderer> ().color = moji_color [StageManager.GetDifficultyNow ()];
 
 
-		GameObject wall_ = Instantiate (wall [StageManager.GetDifficultyNow ()], this.gameObject.transform.position, Quaternion.identity) as GameObject;
+		GameObject wall_ = Instantiate (wall [StageManager.GetDifficultyNow ()], this.gameObject.transform.position, Quaternion.identity);
 
 		SetObject (wall_);
 
@@ -144,8 +144,8 @@ public class Parts_spawner : MonoBehaviour {
 		// When the child's joint has broken, detach the child once, play the break sound and drop
 		// the reference so this runs only once.
 		if (tenmaru != null && !tenmaru_fixedjoint_) {
-			tenmaru.gameObject.GetComponent<AudioSource> ().PlayOneShot (break_clip);
-			tenmaru.gameObject.GetComponent<AudioSource> ().volume = 1f;
+			tenmaru.GetComponent<AudioSource> ().PlayOneShot (break_clip);
+			tenmaru.GetComponent<AudioSource> ().volume = 1f;
 			tenmaru.transform.parent = null;
 
 			tenmaru = null;
@@ -203,7 +203,7 @@ public class Parts_spawner : MonoBehaviour {
 
 			tenmaru.GetComponent<SpriteRenderer> ().color = moji_color [StageManager.GetDifficultyNow ()];
 
-			GameObject wall_ = Instantiate (wall_xs [StageManager.GetDifficultyNow ()], this.gameObject.transform.position, Quaternion.identity) as GameObject;
+			GameObject wall_ = Instantiate (wall_xs [StageManager.GetDifficultyNow ()], this.gameObject.transform.position, Quaternion.identity);
 
 			wall_.transform.SetParent (tenmaru.transform);
 

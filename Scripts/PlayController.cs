@@ -13,8 +13,6 @@ public class PlayController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		GameObject root = this.gameObject.transform.root.root.gameObject;
-
 		GameObject down = this.gameObject.transform.Find ("Controller/cameraDown_Button").gameObject;
 		down_button = down.GetComponent <EventTrigger> ();
 		UP.SetActive (false);

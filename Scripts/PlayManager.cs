@@ -206,7 +206,7 @@ public class PlayManager : MonoBehaviour
     public static void SetClanePartsResetButton()
     {
         SetClanePartsReset();
-        GetNowParts().GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.None; ;
+        GetNowParts().GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.None;
 
     }
     public static void SetClaneNowPartsCountUp()//成功したパーツを受け止める時

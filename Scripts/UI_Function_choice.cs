@@ -42,7 +42,6 @@ public class UI_Function_choice : MonoBehaviour
         // Reloaded every frame so the dialog follows Choice as it changes. The resource file needs
         // at least four lines: 0 is the title, 1 and 2 the body parts, 3 the Yes label.
         TextAsset text_asset = Resources.Load("Text/UI_menu_text/UI_choice_" + phaseManager.Choice) as TextAsset;
-        strings_message = new string[text_asset.text.Split('\n').Length];
         strings_message = text_asset.text.Split('\n');
 
         start_text.text = strings_message[0];
@@ -80,7 +79,7 @@ public class UI_Function_choice : MonoBehaviour
     {
         // Level-up price is level × 30000, shown with thousands separators, e.g. level 3 gives
         // "90,000".
-        start_string_text.text = strings_message[1] + (SaveDataManager.GetPlayLevel() * 30000).ToString("#,0").ToString() + strings_message[2];
+        start_string_text.text = strings_message[1] + (SaveDataManager.GetPlayLevel() * 30000).ToString("#,0") + strings_message[2];
         sponsor_text.text = string.Empty;
         sponsor_string_text.text = string.Empty;
     }

@@ -139,12 +139,10 @@ public class UI_display_menu_standard_select : MonoBehaviour
         //ブロック文字群取得 便宜のためブロック関数を最初に
         TextAsset csvFile = Resources.Load("Text/UI_menu_text/" + open_text_name + "_block") as TextAsset;
         // Both text files are split on ';'; the block text already contains its line breaks.
-        string_array_blocked = new string[csvFile.text.Split(';').Length];
         string_array_blocked = csvFile.text.Split(';');
 
         //ステージ文字群取得
         csvFile = Resources.Load("Text/UI_menu_text/" + open_text_name) as TextAsset;
-        string_array_stagename = new string[csvFile.text.Split(';').Length];
         string_array_stagename = csvFile.text.Split(';');
 
         SetTextListUI();
@@ -154,12 +152,10 @@ public class UI_display_menu_standard_select : MonoBehaviour
     {
         //ブロック文字群取得 便宜のためブロック関数を最初に
         TextAsset csvFile = Resources.Load("Text/UI_menuSample_text/" + open_text_name + "_block") as TextAsset;
-        string_array_blocked = new string[csvFile.text.Split(';').Length];
         string_array_blocked = csvFile.text.Split(';');
 
         //ステージ文字群取得
         csvFile = Resources.Load("Text/UI_menuSample_text/" + open_text_name) as TextAsset;
-        string_array_stagename = new string[csvFile.text.Split(';').Length];
         string_array_stagename = csvFile.text.Split(';');
         SetTextListUI();
     }

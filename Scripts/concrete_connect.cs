@@ -48,7 +48,7 @@ public class concrete_connect : MonoBehaviour {
 
 		// Releases a link to the part currently held by the crane, or a link to a body named "_b"
 		// or "_p" whose anchor lies more than 3 units out on either axis.
-		if ((bool)distancejoint_ && now_draw && distancejoint.connectedBody != null) {
+		if (distancejoint_ && now_draw && distancejoint.connectedBody != null) {
 			if (GetBoolConnectedParts () || GetBoolConnectedFloat ()) {
 				distancejoint.connectedBody = null;
 			}
@@ -59,7 +59,7 @@ public class concrete_connect : MonoBehaviour {
 	void OnCollisionEnter2D(Collision2D col)
 	{
 		//Distancejointコンポーネントがあれば
-		if ((bool)distancejoint_) {
+		if (distancejoint_) {
 			if (col.gameObject.tag == "Parts" || col.gameObject.tag == "Concrete") {
 				//DistanceJointコンポーネントを有効化
 				distancejoint.enabled = true;

@@ -83,7 +83,7 @@ public class concrete_move : MonoBehaviour {
 		}
         // Both joint types feed the same force_percent, which only ever rises, so the worst strain
         // seen sets the colour.
-        if ((bool)fixedjoint_) {
+        if (fixedjoint_) {
 			if (GetFixedDisconnected ()) {
 				fixedjoint.enabled = false;
 			}
@@ -92,7 +92,7 @@ public class concrete_move : MonoBehaviour {
 				checkForcePercent ();
 			}
         }
-		if ((bool)distancejoint_) {
+		if (distancejoint_) {
 			if (GetDistanceDisconnected ()) {
 				distancejoint.enabled = false;
 			}
@@ -134,14 +134,14 @@ public class concrete_move : MonoBehaviour {
 			// warning colour; otherwise only distance-joint concrete goes back to the free colour.
 			if (force_percent > 0.95f) {
 				SetRedColor ();
-				if ((bool)distancejoint_) {
+				if (distancejoint_) {
 					distancejoint.enabled = false;
 				}
 				destroyCall ();
 			} else if (force_percent > 0.5f) {
 				sprite_renderer.color = color_vari [0];
 			}
-            else if ((bool)distancejoint_){
+            else if (distancejoint_){
                 sprite_renderer.color = color_free;
             }
 		}
@@ -204,7 +204,7 @@ public class concrete_move : MonoBehaviour {
 			destroyCall ();
 		}
         SetRedColor();
-		if ((bool)distancejoint_) {
+		if (distancejoint_) {
 			distancejoint.enabled = false;
 		}
 		fixedjoint.enabled = false;
@@ -214,7 +214,7 @@ public class concrete_move : MonoBehaviour {
 			destroyCall ();
 		}
         SetRedColor();
-		if ((bool)fixedjoint_) {
+		if (fixedjoint_) {
 			fixedjoint.enabled = false;
 		}
 		if (distancejoint.connectedBody != null) {

@@ -87,7 +87,7 @@ public class kami_neko : MonoBehaviour
     		gameObject.GetComponent<CapsuleCollider2D>().enabled = false;//当たり判定機能をオフ
     		// Frozen in place with its collider off, so it cannot hit the kill zone while the
     		// close animation runs.
-    		gameObject.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePosition | RigidbodyConstraints2D.FreezeRotation | RigidbodyConstraints2D.FreezeRotation;//位置回転制限
+    		gameObject.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezePosition | RigidbodyConstraints2D.FreezeRotation;//位置回転制限
     		animater.SetBool("close", true);
     		if (parent != null)
     		{

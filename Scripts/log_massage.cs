@@ -328,7 +328,7 @@ public class log_massage : MonoBehaviour
     {
       // Target scaled by parts_number over stage part count, e.g. target 40 with 5 of 20 parts
       // gives 10.
-      return StageManager.target_height * (float)(PlayManager.parts_number/(float)PlayManager.instance.stage_parts.Count);  
+      return StageManager.target_height * (PlayManager.parts_number/(float)PlayManager.instance.stage_parts.Count);  
     }
 
 

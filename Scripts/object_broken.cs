@@ -22,7 +22,7 @@ public class object_broken : MonoBehaviour {
 
 		if(col.tag == "Concrete" || col.tag == "Ground") {
 			if (spawn_ == null) {
-				spawn_ = Instantiate (spawn, this.gameObject.transform.position, Quaternion.identity) as GameObject;
+				spawn_ = Instantiate (spawn, this.gameObject.transform.position, Quaternion.identity);
 
 
 				if (spawn2 != null) {
