@@ -112,38 +112,38 @@ public class UI_display_menu_alllist : MonoBehaviour
 
     private void SetSpawnBase(int num)
     {
-        var song = Instantiate(bunner_object);
-        song.transform.SetParent(parent_rect);
-        song.GetComponent<RectTransform>().offsetMax = bunner_rect.offsetMax;
-        song.GetComponent<RectTransform>().offsetMin = bunner_rect.offsetMin;
+        var row_object = Instantiate(bunner_object);
+        row_object.transform.SetParent(parent_rect);
+        row_object.GetComponent<RectTransform>().offsetMax = bunner_rect.offsetMax;
+        row_object.GetComponent<RectTransform>().offsetMin = bunner_rect.offsetMin;
         // Stacks each row one row height plus the gap below the previous row, e.g. 100 high with a
         // gap of 7 puts row 2 at -221.
-        song.transform.localPosition = new Vector3(bunner_object.transform.localPosition.x, (-bunner_rect.rect.height - empty_space_float) * num - empty_space_float);
-        song.name = child_name + num;
+        row_object.transform.localPosition = new Vector3(bunner_object.transform.localPosition.x, (-bunner_rect.rect.height - empty_space_float) * num - empty_space_float);
+        row_object.name = child_name + num;
     }
 
     private void SetFunctionBase()
     {
         list_string.Clear();
-        int i1 = 0;
+        int row = 0;
         //カンマ分けする
-        foreach(string i2 in list_little_string)
+        foreach(string line in list_little_string)
         {
             // Each line is split into name, formal name, description and sponsor, in that order.
-            string[] j2 = list_little_string[i1].Split(',');
+            string[] fields = list_little_string[row].Split(',');
             list_string.Add(new List<string>());
-            for (int k2 = 0; k2 < j2.Length; k2++)
+            for (int j = 0; j < fields.Length; j++)
             {
-                list_string[i1].Add(j2[k2]);
+                list_string[row].Add(fields[j]);
             }
 
             //スポーンを続けるかどうか。表示以上のスポーンは産まないように処理する
-            if(i1 !=0 && page_next_int > parent_object.transform.childCount)
+            if(row !=0 && page_next_int > parent_object.transform.childCount)
             {
-                SetSpawnBase(i1);
+                SetSpawnBase(row);
             }
 
-            i1++;
+            row++;
         }
     }
 
@@ -164,15 +164,15 @@ public class UI_display_menu_alllist : MonoBehaviour
 
                 // The index is copied into a local so each listener keeps its own row number, not
                 // the loop variable.
-                int iii = i; void _OnClick() => SetStageInfo(iii);
+                int row = i;
                 // Listeners are cleared first because rows are refilled on every page change;
                 // without this, clicks would pile up.
                 child.GetComponent<Button>().onClick.RemoveAllListeners();
-                child.GetComponent<Button>().onClick.AddListener(_OnClick);
+                child.GetComponent<Button>().onClick.AddListener(() => SetStageInfo(row));
 
                 // Added after the stage info so the message is set once the stage fields are
                 // filled.
-                void _OnClick2() => SetMessage(); child.GetComponent<Button>().onClick.AddListener(_OnClick2);
+                child.GetComponent<Button>().onClick.AddListener(() => SetMessage());
 
                 //クリアしているか判定
                 child.transform.Find("GO_Button/kanryo").gameObject.SetActive(SaveDataManager.GetBoolClearStage(list_string[i][0]));

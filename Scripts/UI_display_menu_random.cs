@@ -26,7 +26,7 @@ public class UI_display_menu_random : MonoBehaviour
     void Start()
     {
         //分表示で15分ごとに新しいテキストが使われます。4パターン分。
-        int num = System.DateTime.Now.Minute/15;
+        int quarter = System.DateTime.Now.Minute/15;
 
 
 
@@ -38,24 +38,24 @@ public class UI_display_menu_random : MonoBehaviour
         if(GetStandardNumber()<3)
         {
             // The label shows the quarter hour's starting minute, such as 0, 15, 30 or 45.
-            text_description.text = text_description.text + "Ver" + (num * 15);
+            text_description.text = text_description.text + "Ver" + (quarter * 15);
         }else{
-            num = 0;
+            quarter = 0;
         }
 
 
-    TextAsset csvFile = Resources.Load("Text/UI_stage_text/" + stage_text_name + num.ToString()) as TextAsset; 
+    TextAsset csvFile = Resources.Load("Text/UI_stage_text/" + stage_text_name + quarter.ToString()) as TextAsset; 
     // Every line, including a trailing empty one, becomes a row, so each matched button needs at
     // least four fields.
     string[] line = csvFile.text.Split('\n');
 
     for (int i = 0; i < line.Length; i++)//[i] = ステージ数
     {
-        string[] line2 = line[i].Split(',');
+        string[] fields = line[i].Split(',');
         list_string.Add(new List<string>());
-        for (int i2 = 0; i2 < line2.Length; i2++)
+        for (int j = 0; j < fields.Length; j++)
         {
-            list_string[i].Add(line2[i2]);
+            list_string[i].Add(fields[j]);
         }
     }
 
@@ -63,28 +63,29 @@ public class UI_display_menu_random : MonoBehaviour
     // index.
     foreach (Transform child in transform)
     {
-        for (int i4 = 0; i4 < line.Length; i4++)//選択肢数分
+        for (int stage_number = 0; stage_number < line.Length; stage_number++)//選択肢数分
         {
-            if (child.gameObject.name ==  child_name + i4)
+            if (child.gameObject.name ==  child_name + stage_number)
             {
                 image_object_list.Add(child.gameObject);
-                child.transform.Find("sponser_text").gameObject.GetComponent<Text>().text= list_string[i4][3];
-                int i5 = i4; void _OnClick() => SetStageInfo(i5); child.GetComponent<Button>().onClick.AddListener(_OnClick);
-                void _OnClick2() => SetMessage(); child.GetComponent<Button>().onClick.AddListener(_OnClick2);
+                child.transform.Find("sponser_text").gameObject.GetComponent<Text>().text= list_string[stage_number][3];
+                int number = stage_number;
+                child.GetComponent<Button>().onClick.AddListener(() => SetStageInfo(number));
+                child.GetComponent<Button>().onClick.AddListener(() => SetMessage());
 
                 //クリアしているか判定
-                if(!SaveDataManager.GetBoolClearStage(list_string[i4][0]))
+                if(!SaveDataManager.GetBoolClearStage(list_string[stage_number][0]))
                 {
                     child.transform.Find("GO_Button/kanryo").gameObject.SetActive(false);
                 }
 
                 //ブロック表記している場合、blockを非表示にする
-                foreach(Transform child2 in child.transform)
+                foreach(Transform grandchild in child.transform)
                 {
 
-                    if(child2.gameObject.name =="button_image_block")
+                    if(grandchild.gameObject.name =="button_image_block")
                     {
-                        child2.gameObject.SetActive(false);
+                        grandchild.gameObject.SetActive(false);
                     }
                 }
             }
@@ -108,19 +109,19 @@ public class UI_display_menu_random : MonoBehaviour
             while (true)
             {
                 //block_intで指定した数分リストからランダムで抽出する
-                int num = UnityEngine.Random.Range(0, image_object_list.Count);
-                if (blockList.Contains(num))
+                int index = UnityEngine.Random.Range(0, image_object_list.Count);
+                if (blockList.Contains(index))
                 {
                     continue;
                 }
-                blockList.Add(num);
+                blockList.Add(index);
 
-                UI_pos = image_object_list[num].gameObject.transform.localPosition;
-                Destroy(image_object_list[num]);
+                UI_pos = image_object_list[index].gameObject.transform.localPosition;
+                Destroy(image_object_list[index]);
 
-                GameObject song = Instantiate(false_image_object);
-                song.transform.SetParent(this.gameObject.transform);
-                song.transform.localPosition = UI_pos;
+                GameObject block_image = Instantiate(false_image_object);
+                block_image.transform.SetParent(this.gameObject.transform);
+                block_image.transform.localPosition = UI_pos;
 
                 if (blockList.Count == block_int)
                 {

@@ -33,45 +33,46 @@ public class UI_display_menu_standard : MonoBehaviour
 
         for (int i = 0; i < line.Length; i++)//[i] = ステージ数
         {
-            string[] line2 = line[i].Split(',');
+            string[] fields = line[i].Split(',');
             list_string.Add(new List<string>());
-            for (int i2 = 0; i2 < line2.Length; i2++)
+            for (int j = 0; j < fields.Length; j++)
             {
-                list_string[i].Add(line2[i2]);
+                list_string[i].Add(fields[j]);
             }
         }
 
         foreach (Transform child in transform)
         {
-            for (int i4 = 0; i4 < line.Length; i4++)//選択肢数分
+            for (int stage_number = 0; stage_number < line.Length; stage_number++)//選択肢数分
             {
-                if (child.gameObject.name ==  child_name + i4)
+                if (child.gameObject.name ==  child_name + stage_number)
                 {
-                    child.transform.Find("sponser_text").gameObject.GetComponent<Text>().text= list_string[i4][3];
+                    child.transform.Find("sponser_text").gameObject.GetComponent<Text>().text= list_string[stage_number][3];
 
-                    int i5 = i4; void _OnClick() => SetStageInfo(i5); child.gameObject.GetComponent<Button>().onClick.AddListener(_OnClick);
+                    int number = stage_number;
+                    child.gameObject.GetComponent<Button>().onClick.AddListener(() => SetStageInfo(number));
 
-                    void _OnClick2() => SetMessage(); child.gameObject.GetComponent<Button>().onClick.AddListener(_OnClick2);
+                    child.gameObject.GetComponent<Button>().onClick.AddListener(() => SetMessage());
 
                     //クリアしているか判定
-                    if(!SaveDataManager.GetBoolClearStage(list_string[i4][0]))
+                    if(!SaveDataManager.GetBoolClearStage(list_string[stage_number][0]))
                     {
                         child.transform.Find("GO_Button/kanryo").gameObject.SetActive(false);
                     }
 
                     //ロックはオブジェクト毎に違うため全て確認する
-                    foreach(Transform child2 in child.transform)//9種可変
+                    foreach(Transform grandchild in child.transform)//9種可変
                     {
-                        if(child2.gameObject.name =="button_image_block")
+                        if(grandchild.gameObject.name =="button_image_block")
                         {
                             // Bought stages open their button and hide the lock overlay; unbought
                             // ones disable the button so only the cover can be clicked.
-                            if(SaveDataManager.GetBoolBoughtStage(list_string[i5][0]))
+                            if(SaveDataManager.GetBoolBoughtStage(list_string[number][0]))
                             {
                                 //子供の制御optionは親をいじる
                                 child.gameObject.GetComponent<Button>().interactable = true;
 
-                                child2.gameObject.SetActive(false);
+                                grandchild.gameObject.SetActive(false);
                             }else{
                                 
                                 //子供の制御。keyは親
@@ -81,8 +82,8 @@ public class UI_display_menu_standard : MonoBehaviour
                                 // the stage when the screen started.
                                 if(SaveDataManager.GetPlayMoney()>=phaseManager.stage_difficulty_price[GetStandardNumber()])
                                 {
-                                    void _OnClick3() => SetStageInfo(i5); child2.transform.Find("button_image_block_cover").gameObject.GetComponent<Button>().onClick.AddListener(_OnClick3);
-                                    void _OnClick4() => SetBoughtTime(); child2.transform.Find("button_image_block_cover").gameObject.GetComponent<Button>().onClick.AddListener(_OnClick4);
+                                    grandchild.transform.Find("button_image_block_cover").gameObject.GetComponent<Button>().onClick.AddListener(() => SetStageInfo(number));
+                                    grandchild.transform.Find("button_image_block_cover").gameObject.GetComponent<Button>().onClick.AddListener(() => SetBoughtTime());
                                 }
                             }
                         }
@@ -113,22 +114,22 @@ public class UI_display_menu_standard : MonoBehaviour
     //ブロック処理
     public void SetStageBuyer()
     {
-            foreach (Transform child2 in transform)//選択肢数分
+            foreach (Transform child in transform)//選択肢数分
             {
-                foreach(Transform child3 in child2.transform)//9種可変
+                foreach(Transform grandchild in child.transform)//9種可変
                 {
-                    if(child3.gameObject.name =="button_image_block")
+                    if(grandchild.gameObject.name =="button_image_block")
                     {
                         // Checks affordability for every locked row against this panel's single
                         // difficulty price.
                         if(SaveDataManager.GetPlayMoney()>=phaseManager.stage_difficulty_price[GetStandardNumber()])//お金の判定
                         {
-                            child2.gameObject.GetComponent<Button>().interactable = true;
+                            child.gameObject.GetComponent<Button>().interactable = true;
                         }else{
-                            child3.transform.Find("button_image_block_cover").gameObject.GetComponent<Button>().interactable = false;
+                            grandchild.transform.Find("button_image_block_cover").gameObject.GetComponent<Button>().interactable = false;
 
                             //色を暗くする処理
-                            child3.transform.Find("GO_bought_Button").gameObject.GetComponent<Image>().color = Color.gray;
+                            grandchild.transform.Find("GO_bought_Button").gameObject.GetComponent<Image>().color = Color.gray;
 
                             //エメラルドがないと提示する。ただし同じ選択肢を選択すると表示される反転表現
                             if(!phaseManager.GetBoolStringResource("UI_standard_bought"))
@@ -156,19 +157,19 @@ public class UI_display_menu_standard : MonoBehaviour
         int count=0;
         foreach (Transform child in transform)
         {
-            for (int i4 = 0; i4 < line.Length; i4++)//選択肢数分
+            for (int stage_number = 0; stage_number < line.Length; stage_number++)//選択肢数分
             {
-                if (child.gameObject.name ==  child_name + i4)
+                if (child.gameObject.name ==  child_name + stage_number)
                 {
                     //クロージャー対応
-                    int i5 = i4;
+                    int number = stage_number;
 
-                    foreach(Transform child3 in child.transform)//9種可変
+                    foreach(Transform grandchild in child.transform)//9種可変
                     {
-                        if(child3.gameObject.name =="button_image_block" && SaveDataManager.GetBoolBoughtStage(list_string[i5][0]))
+                        if(grandchild.gameObject.name =="button_image_block" && SaveDataManager.GetBoolBoughtStage(list_string[number][0]))
                         {
                             count++;
-                            child3.gameObject.SetActive(false);
+                            grandchild.gameObject.SetActive(false);
 
                         }
                     }
