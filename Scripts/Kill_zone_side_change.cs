@@ -21,7 +21,7 @@ public class Kill_zone_side_change : MonoBehaviour {
 		SetKillZonePosion (Right, 1);
 	}
 
-	private void SetKillZonePosion(GameObject obj,int num){
-		obj.transform.position = new Vector2 (StageManager.target_wall * num,StageManager.camera_object.transform.position.y);
+	private void SetKillZonePosion(GameObject zone,int side){
+		zone.transform.position = new Vector2 (StageManager.target_wall * side,StageManager.camera_object.transform.position.y);
 	}
 }

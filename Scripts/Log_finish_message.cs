@@ -11,9 +11,9 @@ public class Log_finish_message : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		fail_text = gameObject.transform.Find ("Log_finish_message/Text").gameObject.GetComponent<Text> ();
-		TextAsset e = Resources.Load("Text/" + "finish_fail") as TextAsset;
+		TextAsset fail_asset = Resources.Load("Text/" + "finish_fail") as TextAsset;
 		// The text asset holds ';'-separated messages; one is shown at random.
-		str_array = e.text.Split (';');
+		str_array = fail_asset.text.Split (';');
 		fail_text.text = str_array [Random.Range (0, str_array.Length)];
 
 	}

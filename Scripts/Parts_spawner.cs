@@ -85,11 +85,11 @@ public class Parts_spawner : MonoBehaviour {
 
 
 				// On normal every other part, by even part number, gets a second cage.
-				int ran = PlayManager.parts_number % 2;
+				int parity = PlayManager.parts_number % 2;
 
 
 
-				if (ran == 0) {
+				if (parity == 0) {
 					SetKagoneko (1);
 				} 
 			}
@@ -99,9 +99,9 @@ public class Parts_spawner : MonoBehaviour {
 
 				SetKagoneko (0);
 
-				int ran = PlayManager.parts_number % 2;
+				int parity = PlayManager.parts_number % 2;
 
-				if (ran == 0) {
+				if (parity == 0) {
 					SetKagoneko (1);
 				}else {
 					SetKamidana (1);

@@ -93,9 +93,9 @@ public class PlayManager : MonoBehaviour
         }
 
     }
-    public static void SetToBuildSwitch(bool bl)
+    public static void SetToBuildSwitch(bool switch_on)
     {
-        to_build = bl;
+        to_build = switch_on;
     }
     public static void SetClaneOn()
     {

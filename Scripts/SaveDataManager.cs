@@ -183,8 +183,8 @@ public class SaveDataManager : MonoBehaviour{
 
         for (int i = 0; i < levelString.Length; i++)
         {
-            string[] s = levelString[i].Split(',');
-            if (GetBoolClearStage(s[0])) {
+            string[] fields = levelString[i].Split(',');
+            if (GetBoolClearStage(fields[0])) {
                 return true;
             }
         }

@@ -112,21 +112,21 @@ public class TouchManager : MonoBehaviour
     public static bool IsPointerOverUI()
     {
         // EventSystem.current に問い合わせてレイキャスト結果を受け取る準備
-        var e = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current);
-        e.position = Input.mousePosition;
+        var eventData = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current);
+        eventData.position = Input.mousePosition;
         var list = new System.Collections.Generic.List<UnityEngine.EventSystems.RaycastResult>();
 
         // EventSystem.current にレイキャストのリクエストを送る
-        UnityEngine.EventSystems.EventSystem.current.RaycastAll(e, list);
+        UnityEngine.EventSystems.EventSystem.current.RaycastAll(eventData, list);
 
         // list には、レイキャストのヒット結果がまとめて受け取られる
 
         // list から Tag が UI なオブジェクトがあれば true を返す
-        foreach (var r in list)
+        foreach (var result in list)
         {
             // Only raycast hits tagged "UI" count; other UI elements under the pointer are
             // ignored.
-            if (r.gameObject.tag == "UI")
+            if (result.gameObject.tag == "UI")
             {
                 return true;
             }

@@ -253,13 +253,13 @@ public class UIManager : MonoBehaviour
 		// The sheet name must hold an underscore; the part before the first one picks the tier, so
 		// "expert_1" gives 2. With no underscore IndexOf returns -1 and Substring throws.
 		int index = UI_select_sheet_name.IndexOf ("_"); 
-		string No = UI_select_sheet_name.Substring (0, index);
+		string difficulty = UI_select_sheet_name.Substring (0, index);
 
-		return GetStandardNumber (No);
+		return GetStandardNumber (difficulty);
 	}
 
-	private static int GetStandardNumber(string deff){
-		switch (deff) {
+	private static int GetStandardNumber(string difficulty){
+		switch (difficulty) {
 		case "practice":
 			return 0;
 		case "normal":

@@ -22,9 +22,9 @@ public class UI_LineSpawn : MonoBehaviour
             // Spacing is twice the template's y: with y 5, lines sit at 5, 15, 25.
             obj.transform.localPosition = new Vector3(UI_line.transform.localPosition.x, UI_line.transform.localPosition.y + UI_line.transform.localPosition.y * num * 2, UI_line.transform.localPosition.z);
 
-            UnityEngine.UI.Text bl = obj.transform.Find("Text").gameObject.GetComponent<UnityEngine.UI.Text>();
+            UnityEngine.UI.Text line_text = obj.transform.Find("Text").gameObject.GetComponent<UnityEngine.UI.Text>();
 
-            bl.text = (num + 1).ToString() + "0.00m";
+            line_text.text = (num + 1).ToString() + "0.00m";
         }
     }
 }

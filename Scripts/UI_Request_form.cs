@@ -149,19 +149,19 @@ public class UI_Request_form : MonoBehaviour
     string GetHintString()
     {
         var minute = System.DateTime.Now.Minute;
-        int hint_color;
+        int hint_number;
         string[] text;
 
         // Minute 0–59 divided by 15 gives 0–3, e.g. minute 47 gives hint file 3.
-        hint_color = minute / 15;
+        hint_number = minute / 15;
 
         if(!configManager.instance.sample_game)
         {
-            text = PlayManager.GetTextResourcesEnterAll("Text/UI_hint_text/UI_hint_" + hint_color);
+            text = PlayManager.GetTextResourcesEnterAll("Text/UI_hint_text/UI_hint_" + hint_number);
         }
         else
         {
-            text = PlayManager.GetTextResourcesEnterAll("Text/UI_hintSample_text/UI_hint_" + hint_color);
+            text = PlayManager.GetTextResourcesEnterAll("Text/UI_hintSample_text/UI_hint_" + hint_number);
         }
 
         // The hint file must have at least one line, or Random.Range(0, 0) gives an index that is

@@ -37,9 +37,9 @@ public class UI_select_random_select : MonoBehaviour
         select_buttons.Clear();
         select_texts.Clear();
 
-        foreach (GameObject g_o in select_objects)
+        foreach (GameObject select_object in select_objects)
         {
-            foreach (Transform t in g_o.transform)
+            foreach (Transform t in select_object.transform)
             {
                 // Each slot child may add a Button, a Text, or both; indexing later assumes every
                 // slot contributes exactly one of each.

@@ -40,9 +40,9 @@ public class UI_select_random_select_main : MonoBehaviour
         select_LvTexts.Clear();
         select_mojiTexts.Clear();
 
-        foreach (GameObject g_o in select_objects)
+        foreach (GameObject select_object in select_objects)
         {
-            foreach (Transform t in g_o.transform)
+            foreach (Transform t in select_object.transform)
             {
                 if (t.GetComponent<Button>() != null)
                 {

@@ -35,9 +35,9 @@ public class UI_select_standard_select : MonoBehaviour
         select_buttons.Clear();
         select_texts.Clear();
 
-        foreach (GameObject g_o in select_objects)
+        foreach (GameObject select_object in select_objects)
         {
-            foreach (Transform t in g_o.transform)
+            foreach (Transform t in select_object.transform)
             {
                 if (t.GetComponent<Button>() != null)
                 {

@@ -348,14 +348,14 @@ public class log_massage : MonoBehaviour
         }
     }
 
-    private void DrawPhaseMessageNormal(string message, int num)
+    private void DrawPhaseMessageNormal(string message, int total)
     {
             if (StageManager.now_concrete > 250)
             {
                 // Above 250 concrete, two extra slots are rolled and both show fever, so 2 in
-                // num+2.
-                int i = Random.Range(0, num+2);
-                if (i >= num)
+                // total+2.
+                int i = Random.Range(0, total+2);
+                if (i >= total)
                 {
                    SetMessage("UI_alarm_fever");
 
@@ -367,7 +367,7 @@ public class log_massage : MonoBehaviour
 
             }else
             {
-                int i = Random.Range(0, num);
+                int i = Random.Range(0, total);
                 SetMessage(message+i);
             }        
     }

@@ -12,12 +12,12 @@ public class neko_out : MonoBehaviour {
 		// Each spawned cat counts as a mistake point as soon as it appears.
 		StageManager.SetNekoMistakePoint ();
 
-		int a = Random.Range (0, 2);
+		int side = Random.Range (0, 2);
 
 		// The integer overload returns 0, 1 or 2, so the sideways speed is 3 to 5 at speed 6.
 		float rand = Random.Range (0, 3);
 
-		if(a == 1){
+		if(side == 1){
 			GetComponent<Rigidbody2D>().velocity = new Vector2 (-speed / 2 -  rand, speed);
 		}else {
 			GetComponent<Rigidbody2D>().velocity = new Vector2 (speed / 2 + rand, speed);

@@ -18,13 +18,13 @@ public class sample_text : MonoBehaviour {
             {
                 // Splitting "\r\n" on "\r" and "\n" separately leaves empty entries, and any entry
                 // whose level is 0 is skipped.
-                string[] s = stage_name.Split( new string[]{"\r","\n"}, System.StringSplitOptions.None );
+                string[] lines = stage_name.Split( new string[]{"\r","\n"}, System.StringSplitOptions.None );
                 text.text = string.Empty;
-                for (int i = 0; i < s.Length; i++)
+                for (int i = 0; i < lines.Length; i++)
                 {
-                    Debug.Log(s[i] + s[i].Length);
-                    if (StageManager.GetLevel(s[i]) != 0) {
-                        text.text += StageManager.GetLevel(s[i]).ToString() + s[i];//レベルと名前
+                    Debug.Log(lines[i] + lines[i].Length);
+                    if (StageManager.GetLevel(lines[i]) != 0) {
+                        text.text += StageManager.GetLevel(lines[i]).ToString() + lines[i];//レベルと名前
                         text.text += "\n";//改行
                     }
                 }

@@ -129,9 +129,9 @@ public class tap_area : MonoBehaviour
     }
 
     //先程の変曲点確認
-    private bool checkDifferencePoint(Vector2 pre, Vector2 sta)
+    private bool checkDifferencePoint(Vector2 pre, Vector2 now)
     {
-        if (Mathf.Abs(pre.x - sta.x) >= concrete_vector_difference.x || Mathf.Abs(pre.y - sta.y) >= concrete_vector_difference.y) { return true; }
+        if (Mathf.Abs(pre.x - now.x) >= concrete_vector_difference.x || Mathf.Abs(pre.y - now.y) >= concrete_vector_difference.y) { return true; }
         return false;
     }
 }
