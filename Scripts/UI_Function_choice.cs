@@ -122,8 +122,7 @@ public class UI_Function_choice : MonoBehaviour
     /// </summary> 
     void SetYesStageBuyStandard()
     {
-        // Money is changed by a negative amount, which suggests SetPlayMoney adds rather than
-        // sets.
+        // SetPlayMoney adds the amount it is given, so the price is passed as a negative amount.
         SaveDataManager.SetPlayMoney(-phaseManager.stage_difficulty_price[phaseManager.stage_difficulty_number]);
         SaveDataManager.SetBoughtStage(StageManager.stage_name);
         // スタンダードステージ仕様
