@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>Job 27: the advice messages, the tutorial hints and the success pop-ups.</summary>
+/// <summary>The advice messages, the tutorial hints and the success pop-ups.</summary>
 public class AdviceTests : GameTest
 {
     static GameObject Panel(string name)

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>Job 25: bonuses, cages and ghosts, with their popups.</summary>
+/// <summary>Bonuses, cages and ghosts, with their popups.</summary>
 public class BonusTests : PlayScene
 {
     [Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-/// <summary>Jobs 5 to 8: buying a stage, levelling up, deleting data and quitting through the confirmation dialog.</summary>
+/// <summary>Buying a stage, levelling up, deleting data and quitting through the confirmation dialog.</summary>
 public class ChoiceDialogTests : GameTest
 {
     /// <summary>The menu canvas with its level and money header.</summary>

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>Job 24: drawing concrete on the tap area while a part hangs.</summary>
+/// <summary>Drawing concrete on the tap area while a part hangs.</summary>
 public class ConcreteTests : GameTest
 {
     static readonly Color warning = new Color(1, 1, 0), red = new Color(1, 0, 0), free = new Color(0, 0, 1);

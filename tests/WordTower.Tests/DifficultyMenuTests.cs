@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>Job 10: the difficulty menus that unlock by level, and job 11: the stage detail and back message.</summary>
+/// <summary>The difficulty menus that unlock by level, and the stage detail and back message.</summary>
 public class DifficultyMenuTests : GameTest
 {
     GameObject[] blocks;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>Job 15: the paged history of cleared stages.</summary>
+/// <summary>The paged history of cleared stages.</summary>
 public class HistoryTests : GameTest
 {
     const string kana = "アイウエオカキクケコサシスセソタチツテトナニヌ";

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>Job 20: the status header; job 21: the text labels.</summary>
+/// <summary>The status header and the text labels.</summary>
 public class LabelTests : GameTest
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>Job 2: the character's message board and the texts phaseManager picks for it.</summary>
+/// <summary>The character's message board and the texts phaseManager picks for it.</summary>
 public class MessageBoardTests : GameTest
 {
     [Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-/// <summary>Job 26: the play screen's labels, lines, buttons and cameras.</summary>
+/// <summary>The play screen's labels, lines, buttons and cameras.</summary>
 public class PlayScreenTests : PlayScene
 {
     static Text Label(GameObject parent, string name) { return Child(parent, name, typeof(Text)).GetComponent<Text>(); }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>Job 1: progress is saved through SaveDataManager and read back by a new run.</summary>
+/// <summary>Progress is saved through SaveDataManager and read back by a new run.</summary>
 public class ProgressTests : GameTest
 {
     [Fact]

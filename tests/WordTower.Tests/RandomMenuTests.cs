@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>Job 9: random stages that change every quarter hour.</summary>
+/// <summary>Random stages that change every quarter hour.</summary>
 public class RandomMenuTests : GameTest
 {
     static GameObject Slot(GameObject list, int n, params string[] texts)

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>Job 12: making a request stage; job 13: playing a shared code; job 14: sharing.</summary>
+/// <summary>Making a request stage, playing a shared code and sharing it.</summary>
 public class RequestTests : GameTest
 {
     UI_Request_form form;

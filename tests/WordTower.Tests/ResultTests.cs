@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>Job 28: the pause, fail and success overlays; job 29: the result and its pay.</summary>
+/// <summary>The pause, fail and success overlays, and the result and its pay.</summary>
 public class ResultTests : PlayScene
 {
     [Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-/// <summary>Job 18: scene changes and their music.</summary>
+/// <summary>Scene changes and their music.</summary>
 public class SceneChangeTests : GameTest
 {
     [Fact]

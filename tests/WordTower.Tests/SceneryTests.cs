@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>Job 30: the scenery spawners and the sounds.</summary>
+/// <summary>The scenery spawners and the sounds.</summary>
 public class SceneryTests : GameTest
 {
     /// <summary>Marks a prefab so the test sees each clone the scripts make of it.</summary>

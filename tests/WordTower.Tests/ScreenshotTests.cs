@@ -1,7 +1,7 @@
 using System.IO;
 using UnityEngine;
 
-/// <summary>Job 19: a screenshot goes into the folder made for it.</summary>
+/// <summary>A screenshot goes into the folder made for it.</summary>
 public class ScreenshotTests : GameTest
 {
     [Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.UI;
 
-/// <summary>Job 16: the records screen; job 17: the volume settings.</summary>
+/// <summary>The records screen and the volume settings.</summary>
 public class SettingsTests : GameTest
 {
     [Fact]

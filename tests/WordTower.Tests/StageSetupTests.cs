@@ -1,6 +1,6 @@
 using UnityEngine;
 
-/// <summary>Job 22: a word sets up the stage, and its parts hang from the last character back.</summary>
+/// <summary>A word sets up the stage, and its parts hang from the last character back.</summary>
 public class StageSetupTests : GameTest
 {
     [Fact]

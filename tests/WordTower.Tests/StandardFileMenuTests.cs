@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>Job 4: standard stages listed from a stage text file.</summary>
+/// <summary>Standard stages listed from a stage text file.</summary>
 public class StandardFileMenuTests : GameTest
 {
     static GameObject StageButton(GameObject panel, int n)

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>Job 3: standard stages chosen from the stage sheet.</summary>
+/// <summary>Standard stages chosen from the stage sheet.</summary>
 public class StandardSheetMenuTests : GameTest
 {
     /// <summary>A genre slot: a button with its clear mark and one caption.</summary>

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-/// <summary>Job 23: the turn loop from the first part to the game's end.</summary>
+/// <summary>The turn loop from the first part to the game's end.</summary>
 public class TurnLoopTests : PlayScene
 {
     /// <summary>Plays "ツミキ" until its second part hangs on the crane.</summary>
